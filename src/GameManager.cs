@@ -359,9 +359,9 @@ public class GameManager : MonoBehaviour {
     }
 
     private void ObtainGUIReferences() {
-        inventory = THSInterface.GetGUIMenu<InventoryGUI>();
-        dialogue = THSInterface.GetGUIMenu<DialogueGUI>();
-        notifications = THSInterface.GetGUIMenu<NotificationGUI>();
+        inventory = (IGUIInventory)THSInterface.GetGUIMenu<InventoryGUI>();
+        dialogue = (IGUIDialogue)THSInterface.GetGUIMenu<DialogueGUI>();
+        notifications = (IGUINotification)THSInterface.GetGUIMenu<NotificationGUI>();
     }
 
     /// <summary>

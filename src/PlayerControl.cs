@@ -75,7 +75,7 @@ public class PlayerControl : MonoBehaviour
 	public Animator anim;
     public FootSounds FootSounds;
     public AudioSource foostepsAudioSource;
-	private SoilType currentFootSoil = SoilType.Undefined;
+	private SoilType currentFootSoil = SoilType.None;
 	
 	/// <summary>
 	/// Multiplies both the velocity and the animator speeds; 2 is walking and SetRunMode raises it
@@ -518,7 +518,7 @@ public class PlayerControl : MonoBehaviour
 	
 	void FixedUpdate () {
 		if(!IsIdle) {
-			if(!foostepsAudioSource.isPlaying && currentFootSoil != SoilType.Undefined) {
+			if(!foostepsAudioSource.isPlaying && currentFootSoil != SoilType.None) {
 				PlayNextFootstep();
 			}
 		}

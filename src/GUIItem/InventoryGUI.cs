@@ -41,7 +41,7 @@ public class InventoryGUI : ToggleableGUIMenu, IGUIInventory
 
     private int _currentTab;
 
-    private InventoryItem[] internalInventory;
+    private GUIItem.InventoryItem[] internalInventory;
 
     private int currentSelection;
 
@@ -106,13 +106,13 @@ public class InventoryGUI : ToggleableGUIMenu, IGUIInventory
         }
 
         // Example: 8 slots and 5 tabs give 40 entries; entry for tab t, slot s is t * 8 + s.
-        internalInventory = new InventoryItem[inventorySlots.Length * maxTabs];
+        internalInventory = new GUIItem.InventoryItem[inventorySlots.Length * maxTabs];
 
         for (int i = 0; i < internalInventory.Length; i++)
         {
             // Every entry starts with empty strings rather than null, because AdditemNextFree
             // treats an empty name as a free slot and RefreshInventory calls ToString on quantity.
-            internalInventory[i] = new InventoryItem(string.Empty, string.Empty, string.Empty, null);
+            internalInventory[i] = new GUIItem.InventoryItem(string.Empty, string.Empty, string.Empty, null);
         }
 
         RefreshInventory();
