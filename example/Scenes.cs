@@ -94,13 +94,12 @@ public static class Scenes
 		Add<BoxCollider2D>(grandma);
 		var waypoint = Obj("GrandmaSpot", null, 3, 3);
 		var npc = Add<THSNPC>(grandma, "dialogueToTrigger", DialoguerDialogues.PW_Back_Grandma);
-		npc.context = new DialogueContext { gameObjects = new[] { waypoint }, actors = new[] { npc }, animators = new Animator[0], motionAnimators = new GameObject[0] };
 
 		var shovel = Obj("BrokenShovel", null, -3, 0);
 		Sprite(shovel);
 		Add<BoxCollider2D>(shovel, "isTrigger", true);
 		Add<THSPickupObject>(shovel, "dialogueToTrigger", DialoguerDialogues.PW_Back_BrokenShovel,
-			"context", new DialogueContext { gameObjects = new GameObject[0], actors = new THSNPC[0], animators = new Animator[0], motionAnimators = new GameObject[0] });
+			"context", new DialogueContext { gameObjects = new[] { waypoint }, actors = new[] { npc }, animators = new Animator[0], motionAnimators = new GameObject[0] });
 
 		var machine = Obj("TimeMachine", null, 0, 5);
 		Sprite(machine, 2, 1);

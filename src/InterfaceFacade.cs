@@ -174,6 +174,8 @@ public class InterfaceFacade : MonoBehaviour, IInterfaceFacade {
 
     private void SetAudioCap()
     {
+        // The music stays capped while any open menu asks for it.
+        GameManager.Inst().ToggleMusicVolume(activeMenus.Exists(m => m.AudioCapRequired));
     }
 
     /// <summary>

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Walks its object to a point one axis at a time, X then Y. This script only snaps the position
-/// once a target coordinate is reached or passed; it does not advance the object itself.
+/// once a target coordinate is reached or passed; the player's controls or the NPC's own walk
+/// advance the object.
 /// </summary>
 public class MoveCommand : MonoBehaviour
 {
@@ -28,6 +29,10 @@ public class MoveCommand : MonoBehaviour
     {
         nextPosition = position;
         move = true;
+
+        // An NPC walks there itself, keeping the axis that MoveToX or MoveToY marked as done.
+        if(npc != null)
+            npc.MoveTo(new Vector3(reachedX ? transform.position.x : position.x, reachedY ? transform.position.y : position.y, transform.position.z));
 
         // Player input stays locked for the whole move and is unlocked in OnEnd.
         if(isPlayer)

@@ -42,12 +42,16 @@ namespace UnityEngine.UI
 		internal static readonly Dictionary<Text, string> printed = new Dictionary<Text, string>();
 		public string text = "";
 
-		/// <summary>Prints "[text] ObjectName: text" for each shown Text whose text changed.</summary>
+		/// <summary>Prints "[text] ObjectName: text" for each shown Text whose text changed or that was hidden.</summary>
 		internal static void PrintChanged()
 		{
 			foreach (var t in Host.LiveComponents().OfType<Text>().ToList())
 			{
-				if (!t.gameObject.activeInHierarchy || !t.enabled) continue;
+				if (!t.gameObject.activeInHierarchy || !t.enabled)
+				{
+					printed.Remove(t);
+					continue;
+				}
 				string last;
 				if (printed.TryGetValue(t, out last) ? last == t.text : string.IsNullOrEmpty(t.text)) continue;
 				printed[t] = t.text;

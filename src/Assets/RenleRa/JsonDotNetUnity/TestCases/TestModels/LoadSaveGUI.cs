@@ -98,13 +98,12 @@ public class LoadSaveGUI : ToggleableGUIMenu {
     }
 
     public void OnSaveSelect(int slot) {
-        Debug.Log("Stuff");
         switch (currentAction) {
             case LoadSave.Action.LOAD:
-                Debug.Log("Load Stuff");
+                GameManager.Inst().Load(slot);
                 break;
             case LoadSave.Action.SAVE:
-                Debug.Log("Save Stuff");
+                GameManager.Inst().Save(slot);
                 break;
         }
     }
