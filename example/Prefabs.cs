@@ -146,6 +146,7 @@ public static class Prefabs
 		Button(main, "Load", () => gui.OnLoadGame(0), "Load");
 		Button(main, "SaveSlots", () => ShowLoadSave(global::LoadSave.Action.SAVE), "Save slots");
 		Button(main, "LoadSlots", () => ShowLoadSave(global::LoadSave.Action.LOAD), "Load slots");
+		Button(main, "Prompt", () => GameManager.Inst().Interface.SetActiveGUIMenu<GeneralDialogueGUI>(true), "Prompt");
 		Button(main, "QuitToMainMenu", gui.OnQuitToMainMenu, "Quit to main menu");
 		var sound = Obj("SoundPanel", go, active: false);
 		var sfx = Add<Slider>(Obj("SfxSlider", sound));

@@ -238,8 +238,7 @@ public class JobTests : GameTest
 	public void J17_TwoButtonPrompt_SetsItsTextsAndCallsBack()
 	{
 		Start("PresentWorld_Backyard");
-		Game.Interface.SetActiveGUIMenu<GeneralDialogueGUI>(true);
-		Run("Space", "click Button2");
+		Run("Escape", "click Prompt", "Space", "click Button2");
 		Assert.Contains("[text] GeneralDialogueText: Do you even lift?", Printed);
 		Assert.Contains("Button_2 - Callback", Printed);
 	}
