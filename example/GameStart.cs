@@ -24,7 +24,7 @@ public static class GameStart
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + e);
+				Console.WriteLine("error: " + e.Message);
 			}
 		}
 	}
