@@ -185,8 +185,7 @@ namespace UnityEngine
 		{
 			var m = FindMethod(c.GetType(), name);
 			if (m == null) return false;
-			var ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new[] { arg != null && ps[0].ParameterType.IsEnum && !(arg.GetType().IsEnum) ? Enum.ToObject(ps[0].ParameterType, arg) : arg };
+			object[] args = m.GetParameters().Length == 0 ? null : new[] { arg };
 			try
 			{
 				m.Invoke(c, args);
