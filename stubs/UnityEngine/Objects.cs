@@ -279,7 +279,6 @@ namespace UnityEngine
 		public void SetSiblingIndex(int index)
 		{
 			if (_parent == null) return;
-			children.Remove(this);
 			_parent.children.Remove(this);
 			_parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
 		}
