@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -54,7 +55,9 @@ public static class GameStart
 				Frames(int.Parse(words[2]));
 				break;
 			case "click":
-				Find<Button>(words[1]).onClick.Invoke();
+				var button = Find<Button>(words[1]);
+				if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(button.gameObject);
+				button.onClick.Invoke();
 				Frames(1);
 				break;
 			case "slide":

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using static Build;
 
 /// <summary>
@@ -102,12 +103,15 @@ public static class Scenes
 			"context", new DialogueContext { gameObjects = new[] { waypoint }, actors = new[] { npc }, animators = new Animator[0], motionAnimators = new GameObject[0] });
 
 		var machine = Obj("TimeMachine", null, 0, 5);
+		var door = Obj("TimeMachineDoor", null, 0, 3.5f);
+		Add<Text>(door, "text", "The time machine's door stands open");
+		Add<EnableIfGameState>(machine, "gameState", GameState.HasTimeMachineKey, "gameObjectToEnable", door);
 		Sprite(machine, 2, 1);
 		Add<BoxCollider2D>(machine, "size", new Vector2(2, 1), "isTrigger", true);
 		Add<DialogueTrigger>(machine, "OnEnterCollision", true, "dialogueToTrigger", DialoguerDialogues.PW_Back_TimeMachine,
 			"CheckForGameStateRequirement", true, "gameStateRequirements", new[] { GameState.HasTimeMachineKey },
 			"CheckForNegGameStateRequirement", true, "negGameStateRequirements", new[] { GameState.UsedTimeMachine },
-			"context", new DialogueContext { gameObjects = new[] { Obj("TimeMachineDoor", null, 0, 3.5f) }, actors = new THSNPC[0],
+			"context", new DialogueContext { gameObjects = new[] { door }, actors = new THSNPC[0],
 				animators = new Animator[0], motionAnimators = new GameObject[0], sceneName = THSLevel.AlternateDimension_TimeTravelZone });
 	}
 

@@ -156,17 +156,13 @@ public class InterfaceTests : GameTest
 	}
 
 	[Fact]
-	public void EnableIfGameState_FollowsItsFlag()
+	public void EnableIfGameState_ShowsTheBackyardsDoorOnceTheKeyIsDug()
 	{
 		Start("PresentWorld_Backyard");
-		var target = new GameObject("Gate");
-		var enabler = new GameObject("Enabler").AddComponent<EnableIfGameState>();
-		enabler.gameState = GameState.ReceivedMap;
-		enabler.gameObjectToEnable = target;
 		Run("wait 1");
-		Assert.False(target.activeSelf);
-		Game.ChangeGameState(GameState.ReceivedMap);
-		Run("wait 1");
-		Assert.True(target.activeSelf);
+		Assert.Null(GameObject.Find("TimeMachineDoor"));
+		Run("F", "wait 60");
+		Assert.NotNull(GameObject.Find("TimeMachineDoor"));
+		Assert.Contains("[text] TimeMachineDoor: The time machine's door stands open", Printed);
 	}
 }

@@ -123,10 +123,12 @@ public class JobTests : GameTest
 	public void J09_Inventory_ShowsTheSelectedItem()
 	{
 		Start("PresentWorld_Backyard");
-		Run("wait 2", "F", "wait 60", "K", "I");
+		Run("wait 2", "F", "wait 60", "K", "hold RightArrow 20", "K", "wait 2", "click Choice0", "wait 60", "K", "I");
 		Assert.True(Menu<InventoryGUI>().MenuActive);
 		Assert.Contains("[text] ItemName: a Brass key", Printed);
 		Assert.Contains("[text] TabNumber: 1", Printed);
+		Run("click 1");
+		Assert.StartsWith("[text] ItemName: a Fuji Apple", Printed.Substring(Printed.LastIndexOf("[text] ItemName")));
 		Run("I");
 		Assert.False(Menu<InventoryGUI>().MenuActive);
 	}
