@@ -901,6 +901,10 @@ public class GameManager : MonoBehaviour {
         PlayerPrefs.Save();
     }
 
+    // Replaces the lists that constructors fill and keeps itemToSlot pointing into the saved slots.
+    static readonly Newtonsoft.Json.JsonSerializerSettings saveJsonSettings = new Newtonsoft.Json.JsonSerializerSettings {
+        ObjectCreationHandling = Newtonsoft.Json.ObjectCreationHandling.Replace, PreserveReferencesHandling = Newtonsoft.Json.PreserveReferencesHandling.Objects };
+
     /// <summary>
     /// Returns null when the slot holds nothing, because no JSON is stored for it.
     /// </summary>
@@ -911,7 +915,7 @@ public class GameManager : MonoBehaviour {
         //This is a temporary fix
         string jsonText = PlayerPrefs.GetString(gameFile);
 
-        return Newtonsoft.Json.JsonConvert.DeserializeObject<SaveData>(jsonText);
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<SaveData>(jsonText, saveJsonSettings);
     }
 
     private void InventoryRefresh() {
@@ -969,7 +973,7 @@ public class GameManager : MonoBehaviour {
         string filePath = Application.persistentDataPath + gameFile;
 
         //This is a temporary fix
-        string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(SaveData);
+        string jsonText = Newtonsoft.Json.JsonConvert.SerializeObject(SaveData, saveJsonSettings);
 
         PlayerPrefs.SetString(gameFile, jsonText);
         PlayerPrefs.Save();

@@ -167,6 +167,14 @@ public class JobTests : GameTest
 		Assert.True(Dialoguer.GetGlobalBoolean((int)GameState.HasTimeMachineKey));
 		Assert.NotNull(GameObject.Find("DefaultHole"));
 		Assert.Empty(Game.CurrentLevel.GetSaveInfo().Soils[0].DugItems);
+		Run("hold RightArrow 10", "K", "wait 2", "click Choice0", "wait 60", "K", "Escape", "click Save", "Escape");
+		Fresh();
+		Start();
+		Run("wait 150", "click LoadGame", "wait 3");
+		var slots = Game.Inventory.slots;
+		Assert.Equal(9, slots.Count);
+		Assert.Equal(new[] { ItemType.Brass_key, ItemType.Fuji_Apple }, slots.Take(2).Select(s => s.item));
+		Assert.Same(slots[1], Game.Inventory.itemToSlot[ItemType.Fuji_Apple]);
 	}
 
 	[Fact]
