@@ -104,30 +104,14 @@ public class InterfaceTests : GameTest
 	}
 
 	[Fact]
-	public void SaveSlotScreen_SavesLoadsAndDeletesSlots()
+	public void SaveSlotScreen_LoadsTheSavedSlot()
 	{
 		NewGame();
-		var gui = Menu<LoadSaveGUI>();
-		gui.currentAction = LoadSave.Action.SAVE;
-		Game.Interface.SetActiveGUIMenu<LoadSaveGUI>(true);
 		var saved = Player.transform.position = new Vector3(2, 1, 0);
-		Run("click Slot2");
+		Run("Escape", "click SaveSlots", "click Slot2", "click LoadSaveBack", "Escape");
 		Player.transform.position = Vector3.zero;
-		gui.currentAction = LoadSave.Action.LOAD;
-		gui.OnSaveSelect(2);
-		Run("wait 2");
+		Run("Escape", "click LoadSlots", "click Slot2", "wait 2");
 		Assert.Equal(saved, Player.transform.position);
-
-		Game.Interface.SetActiveGUIMenu<LoadSaveGUI>(true);
-		Run("click Slot1Delete");
-		Assert.Null(GameObject.Find("ConfirmDelete"));
-		gui.PopulateSlot(LoadSave.SaveSlot.Slot3, new Sprite("Backyard", 1, 1), "Backyard", "1h");
-		Run("click Slot2Delete", "click ConfirmDeleteNo");
-		Assert.Equal("Backyard", GameObject.Find("Slot2Location").GetComponent<Text>().text);
-		Run("click Slot2Delete", "click ConfirmDeleteYes");
-		Assert.Equal("", GameObject.Find("Slot2Location").GetComponent<Text>().text);
-		Assert.True(GameObject.Find("Slot2Empty").GetComponent<Text>().enabled);
-		Assert.Null(GameObject.Find("Slot2Frame"));
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using JsonDotNet.Extras.CustomConverters;
 using Newtonsoft.Json;
 using RenleRa.Json.Examples;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>One test for each job of the game, run from the start as a player would.</summary>
@@ -254,14 +255,26 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_SaveSlotScreen_SavesTheChosenSlot()
+	public void J18_SaveSlotScreen_SavesShowsAndDeletesTheChosenSlot()
 	{
 		NewGame();
-		Run("Escape", "click SaveSlots");
+		Run("Escape", "click SaveSlots", "click Slot1Delete");
 		Assert.Contains("[text] LoadSaveTitle: Save Game", Printed);
+		Assert.Null(GameObject.Find("ConfirmDelete"));
 		Run("click Slot1");
-		Assert.Contains("PresentWorld_Backyard", PlayerPrefs.GetString("/THSSaveFile1"));
+		Assert.Contains("[text] Slot1Location: PresentWorld_Backyard", Printed);
 		Assert.Equal("", PlayerPrefs.GetString("/THSSaveFile0"));
+		Fresh();
+		NewGame();
+		Run("Escape", "click LoadSlots");
+		Assert.Equal("PresentWorld_Backyard", GameObject.Find("Slot1Location").GetComponent<Text>().text);
+		Assert.True(GameObject.Find("Slot0Empty").GetComponent<Text>().enabled);
+		Run("click Slot1Delete", "click ConfirmDeleteNo");
+		Assert.NotEqual("", PlayerPrefs.GetString("/THSSaveFile1"));
+		Run("click Slot1Delete", "click ConfirmDeleteYes", "click LoadSaveBack", "click LoadSlots");
+		Assert.True(GameObject.Find("Slot1Empty").GetComponent<Text>().enabled);
+		Fresh();
+		Assert.Equal("", PlayerPrefs.GetString("/THSSaveFile1"));
 	}
 
 	[Fact]

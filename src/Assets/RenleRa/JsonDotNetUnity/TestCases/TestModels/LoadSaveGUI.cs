@@ -54,6 +54,17 @@ public class LoadSaveGUI : ToggleableGUIMenu {
                 titleText.text = "Save Game";
                 break;
         }
+        PopulateSavedSlots();
+    }
+
+    // The game keeps no picture and no hours played, so only the level's name is shown.
+    void PopulateSavedSlots() {
+        for (int i = 0; i < populated.Length; i++) {
+            SaveData saveData = GameManager.Inst().GetSaveData(i);
+            if (saveData != null) {
+                PopulateSlot((LoadSave.SaveSlot)i, null, saveData.currentLevel.ToString(), string.Empty);
+            }
+        }
     }
 
     protected override void HideMenu() {
@@ -104,6 +115,7 @@ public class LoadSaveGUI : ToggleableGUIMenu {
                 break;
             case LoadSave.Action.SAVE:
                 GameManager.Inst().Save(slot);
+                PopulateSavedSlots();
                 break;
         }
     }
@@ -120,6 +132,8 @@ public class LoadSaveGUI : ToggleableGUIMenu {
     public void ConfirmDelete() {
         // Guards against confirming when no slot was selected or the choice was already cancelled.
         if (selectedSlot == -1) { return; }
+        PlayerPrefs.DeleteKey("/THSSaveFile" + selectedSlot);
+        PlayerPrefs.Save();
         emptyText[selectedSlot].enabled = true;
         // Clearing the sprite makes RefreshInterface disable this picture.
         levelPicture[selectedSlot].sprite = null;
