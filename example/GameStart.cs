@@ -56,7 +56,7 @@ public static class GameStart
 				break;
 			case "click":
 				var button = Find<Button>(words[1]);
-				if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(button.gameObject);
+				EventSystem.current.SetSelectedGameObject(button.gameObject);
 				button.onClick.Invoke();
 				Frames(1);
 				break;
