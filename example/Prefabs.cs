@@ -35,7 +35,8 @@ public static class Prefabs
 		Host.RegisterPrefab("Prefabs/Message", go => Add<Text>(go));
 		Host.RegisterPrefab("MotionAnimations/Hop", go => {
 			var anim = Add<Animator>(go, "defaultState", "Hop");
-			anim.AddClip("Hop", 1f);
+			anim.AddClip("Hop", 0.5f).next = "Land";
+			anim.AddClip("Land", 0.5f).next = "Exit";
 		});
 	}
 

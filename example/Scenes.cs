@@ -133,6 +133,8 @@ public static class Scenes
 	static void Credits()
 	{
 		Camera();
+		Sprite(Obj("Background", null, 0, 0, "IgnoreDig"), 20, 12);
+		Add<LevelLoader>(Obj("LevelLoader"), "levelEnum", THSLevel.Credits, "Soils", new List<Soil>());
 		var pages = Enumerable.Range(1, 3).Select(i => {
 			var page = Obj("CreditsPage" + i);
 			Sprite(page, 10, 6);

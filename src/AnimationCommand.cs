@@ -55,7 +55,7 @@ public class AnimationCommand : MonoBehaviour
         if(!go)
             return;
 
-        if(animator.GetNextAnimatorStateInfo(0).shortNameHash != 0)
+        if(animator.GetNextAnimatorStateInfo(0).shortNameHash == escapeHash)
         {
             if (lastNodeReached)
             {
@@ -63,8 +63,8 @@ public class AnimationCommand : MonoBehaviour
             }
         }
 
-        // Once a state plays with no transition pending, the next transition to begin ends the
-        // command on a later frame.
+        // Once a state plays with no transition pending, a later transition to Exit ends the
+        // command.
         if(animator.GetCurrentAnimatorStateInfo(0).shortNameHash != 0)
         {
             if(animator.GetNextAnimatorStateInfo(0).shortNameHash == 0)

@@ -28,8 +28,7 @@ public class CameraBoundaryHelper : MonoBehaviour {
 
 		Vector3 center = Vector3.zero;
 
-		// Collider bounds win when present; otherwise the sprite's own bounds are used, which
-		// ignore the object's scale.
+		// Collider bounds win when present; otherwise the sprite renderer's bounds are used.
 		UseColliderBounds = GameObject.Find("/Background").GetComponent<BoxCollider2D>() != null;
 
 		if(UseColliderBounds)
@@ -43,8 +42,8 @@ public class CameraBoundaryHelper : MonoBehaviour {
 		{
 			SpriteRenderer sprite = GameObject.Find("/Background").GetComponent<SpriteRenderer>();
 			center = sprite.gameObject.transform.position;
-			width = sprite.sprite.bounds.size.x / 2;
-			height = sprite.sprite.bounds.size.y / 2;
+			width = sprite.bounds.size.x / 2;
+			height = sprite.bounds.size.y / 2;
 		}
 
 		// Room the camera centre may travel; e.g. backdrop half-width 10 and view half-width 8
@@ -67,6 +66,9 @@ public class CameraBoundaryHelper : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
+		if(target == null)
+			return;
+
 		transform.position = new Vector3 (Mathf.Clamp(target.position.x, leftBound, rightBound), Mathf.Clamp(target.position.y, bottomBound, topBound), transform.position.z);
 	}
 }

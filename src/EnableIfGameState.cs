@@ -23,8 +23,8 @@ public class EnableIfGameState : MonoBehaviour {
 		if(checkContinuous) {
 			GameManager.Inst().OnGameEvent += HandleGameEvent;
 		}
-		// Runs after the subscription, so with checkContinuous set the handler is still
-		// registered.
+		// Runs after the subscription; when this object is the one destroyed, OnDestroy removes
+		// the handler again.
 		if(destroyOnStart && !gameObjectToEnable.activeSelf) {
 			DestroyImmediate(gameObjectToEnable);
 		}
@@ -42,6 +42,11 @@ public class EnableIfGameState : MonoBehaviour {
 			}
 			break;
 		}
+	}
+
+	void OnDestroy () {
+		if(checkContinuous)
+			GameManager.Inst().OnGameEvent -= HandleGameEvent;
 	}
 
 	void Update () {

@@ -224,9 +224,7 @@ public class GameManager : MonoBehaviour {
             MainCamera = GameObject.FindWithTag("MainCamera");
             MainCamera.AddComponent<CameraBoundaryHelper>();
 
-            // These conditions are joined with ||, so the test is always true and this branch
-            // always runs.
-            if (levelLoader.levelEnum != THSLevel.Credits || levelLoader.levelEnum != THSLevel.AlternateDimension_TimeTravelZone || levelLoader.levelEnum != THSLevel.Undefined) {
+            if (levelLoader.levelEnum != THSLevel.Credits && levelLoader.levelEnum != THSLevel.AlternateDimension_TimeTravelZone && levelLoader.levelEnum != THSLevel.Undefined) {
                 SetActiveMobileGUI(true);
             }
             else {
@@ -273,6 +271,7 @@ public class GameManager : MonoBehaviour {
             StartFadeIn();
         }
         
+        loadingCounter = 0;
         onLevelLoaded = true;
     }
 
@@ -747,9 +746,9 @@ public class GameManager : MonoBehaviour {
                 break;
             //No NPC support (as NPCS added we have to add a custom strings interface)
             case GameManagerCommand.UseCustomStrings:
-                // Reading .strings throws if the context is not a DialogueContext, so the
-                // string-array fallback is reached only when strings is null.
-                String[] custStrings = (((DialogueContext)currDialogueContext).strings != null) ? ((DialogueContext)currDialogueContext).strings : (string[])currDialogueContext;
+                // A DialogueContext gives its strings (none when it has none); any other context is
+                // the string array itself.
+                String[] custStrings = (currDialogueContext is DialogueContext) ? (((DialogueContext)currDialogueContext).strings ?? new String[0]) : (string[])currDialogueContext;
                 for (int i = 0; i < custStrings.Length; i++)
                     Dialoguer.SetGlobalString(i, custStrings[i]);
                 break;
@@ -859,9 +858,8 @@ public class GameManager : MonoBehaviour {
         SaveData.sceneInfos[levelLoader.levelEnum] = levelLoader.GenerateNewLevelInfo();
 
         thsLevelIndex++;
-        // Generation stops when the index reaches Count-1, so the last level in the list is never
-        // visited and gets no sceneInfos entry.
-        if (thsLevelIndex == thsLevels.Count - 1) {
+        // Generation stops once the last level in the list has its sceneInfos entry.
+        if (thsLevelIndex == thsLevels.Count) {
             Settings.GenerationMode = false;
             InventoryRefresh();
             if (OnGameEvent != null) 
@@ -933,11 +931,10 @@ public class GameManager : MonoBehaviour {
     }
 
     public void Load(SaveData saveData) {
-        // isLoading is set before the null check, so a failed load still makes the next level
-        // start take the loading path.
-        isLoading = true;
+        // A missing save loads nothing and leaves the next level start on its usual path.
         if (saveData == null)
             return;
+        isLoading = true;
 
         SaveData = saveData;
 
@@ -982,8 +979,9 @@ public class GameManager : MonoBehaviour {
     public void LoadFromFile(int slot) {
 
         SaveData saveData = GetSaveData(slot);
-        // Throws if the slot is empty, because GetSaveData then returns null.
-        saveData.SaveSlot = slot;
+        // An empty slot gives null, which Load ignores.
+        if (saveData != null)
+            saveData.SaveSlot = slot;
 
         Load(saveData);
     }

@@ -42,7 +42,7 @@ public class GeneralDialogueGUI : ToggleableGUIMenu
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && notificationtext.text == string.Empty)
         {
             PopDialogue("Do you even lift?", "YAH", "NAH", callbackMethod);
         }
@@ -54,15 +54,14 @@ public class GeneralDialogueGUI : ToggleableGUIMenu
     }
 
     /// <summary>
-    /// Callbacks are added with += and never removed here, so every earlier callback also fires on
-    /// each later click.
+    /// The new callback replaces the previous one, so a click calls back only the latest caller.
     /// </summary>
     public void PopDialogue(string notificationtext, string button1Text, string button2Text, System.Action<GeneralDialogueButton> callback)
     {
         this.notificationtext.text = notificationtext;
         this.button1Text.text = button1Text;
         this.button2Text.text = button2Text;
-        this.callback += callback;
+        this.callback = callback;
     }
 
     void DisposeDialogue()

@@ -113,6 +113,7 @@ public class Inventory{
 			SwapSlots(slots[i], slots[i + 1]);
 			if(OnSlotChanged != null) OnSlotChanged(slots[i]);
 		}
+		if(OnSlotChanged != null) OnSlotChanged(slots[slots.Count - 1]);
 	}
 	//----------------------------------------------------------------------------
 	

@@ -20,8 +20,7 @@ public class MainMenuGUI : ToggleableGUIMenu
     public void OnLoadGame(int slot)
     {
         GameManager.Inst().Interface.SetActiveGUIMenu<MainMenuGUI>(false);
-        // Always loads slot 0; the slot argument is ignored.
-        GameManager.Inst().Load(0);
+        GameManager.Inst().Load(slot);
     }
 
     public void OnQuitGame()

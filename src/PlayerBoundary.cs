@@ -34,8 +34,8 @@ public class PlayerBoundary : MonoBehaviour {
 		else {
 			SpriteRenderer backgroundSprite = areaCollider.GetComponent<SpriteRenderer>();
 			colliderCenterPos = backgroundSprite.gameObject.transform.position;
-			colliderHalfWidth = backgroundSprite.sprite.bounds.size.x / 2;
-			colliderHalfHeight = backgroundSprite.sprite.bounds.size.y / 2;
+			colliderHalfWidth = backgroundSprite.bounds.size.x / 2;
+			colliderHalfHeight = backgroundSprite.bounds.size.y / 2;
 		}
 		
 		// Bounds are shrunk by half the player sprite so the whole sprite stays inside, e.g. an

@@ -319,7 +319,7 @@ public class PlayerControl : MonoBehaviour
 	HoleSensor currentSensor;
 	
 	private void Dig() {
-		if(controlLocked || menuLocked || mapLocked || DialogueLocked)
+		if(controlLocked || menuLocked || mapLocked || DialogueLocked || digLocked)
 			return;
 		
 		currentSensor = null;

@@ -30,8 +30,8 @@ public class JobTests : GameTest
 		Assert.True(GameObject.Find("LoadingScreen") != null);
 		Run("wait 90");
 		Assert.Equal("PresentWorld_Backyard", Host.SceneName);
-		Assert.Equal(31, Game.SaveData.sceneInfos.Count);
-		Assert.All(Game.SaveData.sceneInfos.Values, info => Assert.Single(info.Soils[0].DugItems));
+		Assert.Equal(32, Game.SaveData.sceneInfos.Count);
+		Assert.All(Game.SaveData.sceneInfos.Values.SelectMany(info => info.Soils), soil => Assert.Single(soil.DugItems));
 		Assert.Equal(new Vector3(0, 0, 0), Player.transform.position);
 		Assert.Null(GameObject.Find("LoadingScreen"));
 	}
@@ -55,8 +55,9 @@ public class JobTests : GameTest
 	public void J04_Dig_MakesAHoleAndFindsTheBuriedItem()
 	{
 		Start("PresentWorld_Backyard");
-		Run("wait 2", "F", "wait 60");
+		Run("wait 2", "F", "wait 10", "F", "wait 50");
 		Assert.Contains("[text] DialogueText: You found a Brass key!", Printed);
+		Assert.True(Player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wendy-IdleDown"));
 		Assert.True(Game.Inventory.Has(ItemType.Brass_key));
 		Assert.NotNull(GameObject.Find("DefaultHole"));
 		Run("K", "F", "wait 2");
@@ -100,6 +101,10 @@ public class JobTests : GameTest
 		Player.transform.position = Vector3.zero;
 		Run("S", "F", "wait 60", "K", "hold UpArrow 120");
 		Assert.Contains("[text] DialogueText: The key fits the time machine.", Printed);
+		Run("K", "wait 40");
+		Assert.False(Game.Fade);
+		Run("wait 20");
+		Assert.True(Game.Fade);
 	}
 
 	[Fact]
@@ -115,6 +120,7 @@ public class JobTests : GameTest
 		Assert.Equal("MedievalCity_WendyLanding", Host.SceneName);
 		Assert.Equal(new Vector3(-6, 0, 0), Player.transform.position);
 		Run("wait 60");
+		Assert.NotNull(GameObject.Find("LoadingScreen"));
 		Assert.Equal(THSLevel.MedievalCity_WendyLanding, started);
 		Assert.False(Player.FadeLocked);
 		Assert.Equal(THSLevel.PresentWorld_Backyard, Game.GetPrevLevel());
@@ -176,6 +182,12 @@ public class JobTests : GameTest
 		Assert.Equal(9, slots.Count);
 		Assert.Equal(new[] { ItemType.Brass_key, ItemType.Fuji_Apple }, slots.Take(2).Select(s => s.item));
 		Assert.Same(slots[1], Game.Inventory.itemToSlot[ItemType.Fuji_Apple]);
+		Run("hold LeftArrow 10", "Escape", "click SaveSlots", "click Slot1", "click LoadSaveBack");
+		position = Player.transform.position;
+		Run("click QuitToMainMenu", "wait 150");
+		Menu<MainMenuGUI>().OnLoadGame(1);
+		Run("wait 3");
+		Assert.Equal(position, Player.transform.position);
 	}
 
 	[Fact]
@@ -252,6 +264,12 @@ public class JobTests : GameTest
 		Run("Escape", "click Prompt", "Space", "click Button2");
 		Assert.Contains("[text] GeneralDialogueText: Do you even lift?", Printed);
 		Assert.Contains("Button_2 - Callback", Printed);
+		int first = 0, second = 0;
+		Menu<GeneralDialogueGUI>().PopDialogue("First?", "A", "B", button => first++);
+		Menu<GeneralDialogueGUI>().PopDialogue("Second?", "A", "B", button => second++);
+		Run("Space", "click Button1");
+		Assert.Equal((0, 1), (first, second));
+		Assert.Equal("Second?", GameObject.Find("GeneralDialogueText").GetComponent<Text>().text);
 	}
 
 	[Fact]

@@ -64,6 +64,54 @@ public class RuleTests : GameTest
 		Assert.Equal(10, many.slots.Count);
 		Assert.Same(many.slots[9], many.itemToSlot[ItemType.Pen]);
 		Assert.Equal(9, many.itemToSlot[ItemType.Pen].index);
+		var changed = new List<InventorySlot>();
+		many.OnSlotChanged += slot => changed.Add(slot);
+		many.RemoveItem(ItemType.Pen, 1);
+		Assert.Contains(many.slots[9], changed);
+	}
+
+	[Fact]
+	public void Load_AnEmptySlotLoadsNothingAndTheNextNewGameStartsItsLevel()
+	{
+		Start();
+		Run("wait 150");
+		Game.LoadFromFile(2);
+		Game.Load(2);
+		Assert.Equal("MainMenu", Host.SceneName);
+		THSLevel started = THSLevel.Undefined;
+		Game.OnGameEvent += (e, data, type) => { if (e == GameEvent.OnStartLevel) started = (THSLevel)data; };
+		Run("click NewGame", "wait 150");
+		Assert.Equal(THSLevel.PresentWorld_Backyard, started);
+	}
+
+	[Fact]
+	public void UseCustomStrings_TakesAStringArrayOrADialogueContextsStrings()
+	{
+		Start("PresentWorld_Backyard");
+		Run("wait 1");
+		Game.PlayDialogue(DialoguerDialogues.DugItem, new[] { "a Pen" });
+		Run("wait 2");
+		Assert.Contains("[text] DialogueText: You found a Pen!", Printed);
+		Run("K", "wait 2");
+		Game.PlayDialogue(DialoguerDialogues.DugItem, new DialogueContext());
+		Run("wait 2");
+		Assert.Equal("a Pen", Dialoguer.GetGlobalString(0));
+	}
+
+	[Fact]
+	public void PlayerBoundary_KeepsThePlayerOnAScaledBackgroundWithoutACollider()
+	{
+		Start("MainMenu");
+		var background = new GameObject("Background");
+		background.AddComponent<SpriteRenderer>().sprite = new Sprite("Background", 10, 6);
+		background.transform.localScale = new Vector3(2, 2, 1);
+		var player = new GameObject("Walker");
+		player.AddComponent<SpriteRenderer>().sprite = new Sprite("Walker", 1, 2);
+		player.AddComponent<PlayerBoundary>();
+		Run("wait 1");
+		player.transform.position = new Vector3(30, -30, 0);
+		Run("wait 1");
+		Assert.Equal(new Vector3(9.5f, -5, 0), player.transform.position);
 	}
 
 	[Fact]

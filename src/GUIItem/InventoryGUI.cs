@@ -428,9 +428,9 @@ public class InventoryGUI : ToggleableGUIMenu, IGUIInventory
     public void UpdateItem(int index, string name, int quantity, string description, Sprite image)
     {
         internalInventory[index].name = name;
-        ChangeQuantityText(index, quantity);
         internalInventory[index].description = description;
         internalInventory[index].image = image;
+        ChangeQuantityText(index, quantity);
     }
 
     private void TweenToSelection(int selection)

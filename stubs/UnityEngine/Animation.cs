@@ -27,6 +27,8 @@ namespace UnityEngine
 		public bool loop;
 		/// <summary>The trigger that starts this clip, and a bool parameter that must hold for it.</summary>
 		public string trigger, condition;
+		/// <summary>The state the controller goes to when this clip ends, if it names one.</summary>
+		public string next;
 		public List<AnimationEvent> events = new List<AnimationEvent>();
 	}
 
@@ -141,7 +143,7 @@ namespace UnityEngine
 			if (current.loop)
 				time -= current.length;
 			else
-				nextState = defaultState != null && defaultState != current.name ? defaultState : "Exit";
+				nextState = current.next ?? (defaultState != null && defaultState != current.name ? defaultState : "Exit");
 		}
 	}
 

@@ -202,7 +202,7 @@ namespace Assets.RenleRa.JsonDotNetUnity.TestCases.TestModels {
 namespace JsonDotNet.Extras.CustomConverters {
     public class Vector2Converter : JsonConverter {
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) {
-            var token = Newtonsoft.Json.Linq.JToken.FromObject(value);
+            var token = Newtonsoft.Json.Linq.JToken.FromObject(value, new JsonSerializer { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
 
             // Tokens that are not JSON objects, such as null, are written unchanged; only objects
             // get the extra Keys entry.
