@@ -10,7 +10,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J01_Start_ReadsSettingsPlaysMenuMusicAndShowsTheMainMenu()
+	public void Start_ReadsSettingsPlaysMenuMusicAndShowsTheMainMenu()
 	{
 		Start();
 		Run("wait 150");
@@ -23,7 +23,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J02_NewGame_GeneratesEveryLevelThenStartsInTheBackyard()
+	public void NewGame_GeneratesEveryLevelThenStartsInTheBackyard()
 	{
 		Start();
 		Run("wait 150", "click NewGame", "wait 60");
@@ -37,7 +37,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J03_Walk_TurnsMovesStaysInsideAndPlaysFootsteps()
+	public void Walk_TurnsMovesStaysInsideAndPlaysFootsteps()
 	{
 		Start("PresentWorld_Backyard");
 		Run("hold RightArrow 10");
@@ -52,7 +52,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J04_Dig_MakesAHoleAndFindsTheBuriedItem()
+	public void Dig_MakesAHoleAndFindsTheBuriedItem()
 	{
 		Start("PresentWorld_Backyard");
 		Run("wait 2", "F", "wait 10", "F", "wait 50");
@@ -65,7 +65,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J05_Interact_PlaysTheNPCsDialogueAndLocksThePlayerUntilItEnds()
+	public void Interact_PlaysTheNPCsDialogueAndLocksThePlayerUntilItEnds()
 	{
 		Start("PresentWorld_Backyard");
 		Run("hold RightArrow 20", "K", "wait 2");
@@ -80,7 +80,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J06_Dialogue_ChoosesAndRunsItsCommands()
+	public void Dialogue_ChoosesAndRunsItsCommands()
 	{
 		Start("PresentWorld_Backyard");
 		Run("hold RightArrow 20", "K", "wait 2", "click Choice0", "wait 10");
@@ -93,7 +93,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J07_DialogueTrigger_PlaysOnlyWhenItsFlagsHold()
+	public void DialogueTrigger_PlaysOnlyWhenItsFlagsHold()
 	{
 		Start("PresentWorld_Backyard");
 		Run("hold UpArrow 120", "wait 2");
@@ -108,7 +108,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J08_LevelSwitch_FadesLoadsAndPlacesThePlayerAtTheEntry()
+	public void LevelSwitch_FadesLoadsAndPlacesThePlayerAtTheEntry()
 	{
 		NewGame();
 		THSLevel started = THSLevel.Undefined;
@@ -127,7 +127,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J09_Inventory_ShowsTheSelectedItem()
+	public void Inventory_ShowsTheSelectedItem()
 	{
 		Start("PresentWorld_Backyard");
 		Run("wait 2", "F", "wait 60", "K", "hold RightArrow 20", "K", "wait 2", "click Choice0", "wait 60", "K", "I");
@@ -141,7 +141,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_InGameMenu_HalvesMusicSetsVolumesAndSavesSettings()
+	public void InGameMenu_HalvesMusicSetsVolumesAndSavesSettings()
 	{
 		Start("PresentWorld_Backyard");
 		Run("Escape");
@@ -159,7 +159,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_SaveAndLoad_RestoresTheGameInANewRun()
+	public void SaveAndLoad_RestoresTheGameInANewRun()
 	{
 		NewGame();
 		Run("F", "wait 60", "K", "hold RightArrow 10", "Escape", "click Save", "Escape");
@@ -191,7 +191,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_Map_OpensWithTheArrowAtTheLevelAndBobs()
+	public void Map_OpensWithTheArrowAtTheLevelAndBobs()
 	{
 		Start("MedievalCity_FortuneTeller");
 		Run("M");
@@ -207,7 +207,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_Notifications_ShowForTheirTimeThenGo()
+	public void Notifications_ShowForTheirTimeThenGo()
 	{
 		Start("PresentWorld_Backyard");
 		Game.DrawTextOnScreen("First", Color.white, 0.5f);
@@ -218,7 +218,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_Music_FollowsTheWorlds()
+	public void Music_FollowsTheWorlds()
 	{
 		NewGame();
 		Assert.Contains("[sound] PresentWorld", Printed);
@@ -231,7 +231,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_Credits_FadePagesInTurnThenTheIntro()
+	public void Credits_FadePagesInTurnThenTheIntro()
 	{
 		Start("Credits");
 		Run("wait 100");
@@ -244,7 +244,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J16_Cutscene_SpeedsUpWithRumbleThenSwitchesLevel()
+	public void Cutscene_SpeedsUpWithRumbleThenSwitchesLevel()
 	{
 		Start("AlternateDimension_TimeTravelZone");
 		Run("wait 200");
@@ -258,7 +258,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J17_TwoButtonPrompt_SetsItsTextsAndCallsBack()
+	public void TwoButtonPrompt_SetsItsTextsAndCallsBack()
 	{
 		Start("PresentWorld_Backyard");
 		Run("Escape", "click Prompt", "Space", "click Button2");
@@ -273,7 +273,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_SaveSlotScreen_SavesShowsAndDeletesTheChosenSlot()
+	public void SaveSlotScreen_SavesShowsAndDeletesTheChosenSlot()
 	{
 		NewGame();
 		Run("Escape", "click SaveSlots", "click Slot1Delete");
@@ -296,7 +296,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J19_JsonExamples_RoundTripAndWriteVectorKeys()
+	public void JsonExamples_RoundTripAndWriteVectorKeys()
 	{
 		new JNSimpleObjectSample().Sample();
 		new JNBsonSample().Sample();
@@ -307,7 +307,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J20_EditorActions_DoWhatTheirNamesSay()
+	public void EditorActions_DoWhatTheirNamesSay()
 	{
 		Start("PresentWorld_Backyard");
 		Run("wait 1");
@@ -331,7 +331,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J21_Quit_EndsTheProgram()
+	public void Quit_EndsTheProgram()
 	{
 		Start();
 		Run("wait 150", "click Quit");
