@@ -70,8 +70,8 @@ public class CreditsScreen : MonoBehaviour
 		
 		// Stretches the overlay to cover the camera view; e.g. orthographic size 5 at 16:9 gives
 		// 17.78 by 10 world units.
-		s.gameObject.transform.localScale = new Vector3((float)worldScreenWidth / width,
-		                                                (float)worldScreenHeight / height, s.transform.localScale.z);
+		s.gameObject.transform.localScale = new Vector3(worldScreenWidth / width,
+		                                                worldScreenHeight / height, s.transform.localScale.z);
 		s.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, s.gameObject.transform.position.z);
 	}
 

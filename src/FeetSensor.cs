@@ -60,7 +60,7 @@ public class FeetSensor: MonoBehaviour{
 
 	void OnEnterCollider(GameObject collGameObject){
 		if(collGameObject.tag != "Soil") return;
-		Soil soil = collGameObject.GetComponent<Soil>() as Soil;
+		Soil soil = collGameObject.GetComponent<Soil>();
 		// Soils flagged to be ignored for sound are never added, but removal on exit still runs.
 		if(!soil.IgnoreForSound){
 			AddSoil(soil);
@@ -68,7 +68,7 @@ public class FeetSensor: MonoBehaviour{
 	}
 	void OnExitCollider(GameObject collGameObject){
 		if(collGameObject.tag != "Soil") return;
-		RemoveSoil(collGameObject.GetComponent<Soil>() as Soil);
+		RemoveSoil(collGameObject.GetComponent<Soil>());
 	}
 	void OnCollisionEnter2D(Collision2D collision){
 		OnEnterCollider(collision.gameObject);

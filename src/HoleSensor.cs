@@ -48,11 +48,11 @@ public class HoleSensor : MonoBehaviour {
 		// The player and objects tagged IgnoreDig neither block digging nor count as ground.
 		if(collGameObject.tag == "Player" || collGameObject.tag == "IgnoreDig") return;
 		if(collGameObject.tag == "Hole"){
-			holes.Add(collGameObject.GetComponent<Hole>() as Hole);
+			holes.Add(collGameObject.GetComponent<Hole>());
 		}else if(collGameObject.tag == "DugItem"){
-			dugItems.Add(collGameObject.GetComponent<DugItem>() as DugItem);
+			dugItems.Add(collGameObject.GetComponent<DugItem>());
 		}else if(collGameObject.tag == "Soil"){
-			Soil soil = collGameObject.GetComponent<Soil>() as Soil;
+			Soil soil = collGameObject.GetComponent<Soil>();
 			if(!soil.IgnoreForDig){
 				AddSoil(soil);
 			}
@@ -64,11 +64,11 @@ public class HoleSensor : MonoBehaviour {
 	void OnExitCollider(GameObject collGameObject){
 		if(collGameObject.tag == "Player" || collGameObject.tag == "IgnoreDig") return;
 		if(collGameObject.tag == "Hole"){
-			holes.Remove(collGameObject.GetComponent<Hole>() as Hole);
+			holes.Remove(collGameObject.GetComponent<Hole>());
 		}else if(collGameObject.tag == "DugItem"){
-			dugItems.Remove(collGameObject.GetComponent<DugItem>() as DugItem);
+			dugItems.Remove(collGameObject.GetComponent<DugItem>());
 		}else if(collGameObject.tag == "Soil"){
-			RemoveSoil(collGameObject.GetComponent<Soil>() as Soil);
+			RemoveSoil(collGameObject.GetComponent<Soil>());
 		}else{
 			nonDiggableObjects.Remove(collGameObject);
 		}
