@@ -16,13 +16,12 @@ public class FadeCamera : MonoBehaviour {
 	/// </summary>
 	void ResizeSpriteToScreen()
 	{
-		var sr = sprite;
-		if (sr == null) return;
+		if (sprite == null) return;
 		
 		sprite.gameObject.transform.localScale = new Vector3(1,1,1);
 		
-		var width = sr.sprite.bounds.size.x;
-		var height = sr.sprite.bounds.size.y;
+		var width = sprite.sprite.bounds.size.x;
+		var height = sprite.sprite.bounds.size.y;
 		
 		var worldScreenHeight = Camera.main.orthographicSize * 2f;
 		var worldScreenWidth = worldScreenHeight / Screen.height * Screen.width;

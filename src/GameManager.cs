@@ -415,19 +415,14 @@ public class GameManager : MonoBehaviour {
     #region UI helper methods
 
     public GameObject FindPlayer() {
-        GameObject PlayerGO = null;
-
-        if (PlayerGO != null)
-            return PlayerGO;
-
-        PlayerGO = GameObject.FindWithTag("Player");
-        if (PlayerGO == null) {
-            var playerGO = Resources.Load("Prefabs/Player");
-            PlayerGO = Instantiate(playerGO) as GameObject;
-            PlayerGO.name = playerGO.name;
+        GameObject playerGO = GameObject.FindWithTag("Player");
+        if (playerGO == null) {
+            var playerPrefab = Resources.Load("Prefabs/Player");
+            playerGO = Instantiate(playerPrefab) as GameObject;
+            playerGO.name = playerPrefab.name;
         }
 
-        return PlayerGO;
+        return playerGO;
     }
 
     #endregion

@@ -244,12 +244,12 @@ public class InterfaceFacade : MonoBehaviour, IInterfaceFacade {
 
         for (int i = 0; i < toggleableMenus.Count; i++)
         {
-            var x = toggleableMenus[i];
-            x.SetActive(false);
+            toggleableMenus[i].SetActive(false);
         }
             
         SetOverlay(false);
         SetAudioCap();
     }
+
+    #endregion
 }
-#endregion

@@ -115,5 +115,6 @@ public abstract class ToggleableGUIMenu : GUIMenu
         // Clearing the selection lets the facade's Update hand focus to the next open menu.
         EventSystem.current.SetSelectedGameObject(null);
     }
+
+    #endregion
 }
-#endregion
