@@ -69,8 +69,8 @@ public class Inventory{
 	}
 	//----------------------------------------------------------------------------
 	
-	public void RemoveItem(ItemCollected ItemCollected){
-		RemoveItem(ItemCollected.Item, ItemCollected.Quantity);
+	public void RemoveItem(ItemCollected itemCollected){
+		RemoveItem(itemCollected.Item, itemCollected.Quantity);
 	}
 	//----------------------------------------------------------------------------
 	

@@ -96,18 +96,18 @@ public class LevelLoader : MonoBehaviour{
 					// Area per location: box w*h, circle pi*r^2, polygon by the shoelace sum; e.g.
 					// a 2x3 box gives 6.
 					for(int l = 0; l < reqItem.locations.Count; l++){
-						float curMin = 0.0f;
+						float locationArea = 0.0f;
 						Collider2D coll = reqItem.locations[l].GetComponent<Collider2D>();
 						if(coll == null){
 							Debug.LogError("ReqItem["+i+"] at Location["+l+"] \""+reqItem.locations[l].name+"\" does not have collider2D");
 						}else{
 							if(coll as BoxCollider2D != null){
 								var b = coll as BoxCollider2D;
-								curMin = b.size.x * b.size.y;
+								locationArea = b.size.x * b.size.y;
 							}
 							if(coll as CircleCollider2D != null){
-								var b = coll as CircleCollider2D;
-								curMin = Mathf.PI * b.radius * b.radius;
+								var c = coll as CircleCollider2D;
+								locationArea = Mathf.PI * c.radius * c.radius;
 							}
 							if(coll as PolygonCollider2D != null){
 								var p = coll as PolygonCollider2D;
@@ -118,11 +118,11 @@ public class LevelLoader : MonoBehaviour{
 										int l2 = (m == pts.Length - 1) ? 0 : m + 1;
 										area += pts[m].x * pts[l2].y - pts[l2].x * pts[m].y;
 									}
-									curMin += Mathf.Abs(area * 0.5f);
+									locationArea += Mathf.Abs(area * 0.5f);
 								}
 							}
-							subSpawnRange[l] = curMin;
-							totalSpawnRange += curMin;
+							subSpawnRange[l] = locationArea;
+							totalSpawnRange += locationArea;
 							
 						}
 					}
